@@ -46,6 +46,7 @@ public class CameraSystem : MonoBehaviour {
 	{
 		float width = Screen.width;
 		float height = Screen.height;
+		ratio = width / height;
 		tk2dCamera  camera = cameraIphone5.GetComponent<tk2dCamera>();
 		camera.nativeResolutionHeight = (int)height;
 		camera.nativeResolutionWidth = (int)width;

@@ -8,6 +8,7 @@ public class Grid
     /// </summary>
     public enum CellType
     {
+        Empty = 0,
         Player = 1,
         Enemy1,
         Enemy2,

@@ -128,10 +128,10 @@ public class Level : MonoBehaviour
 			x = -1;
 			y = -1;
 			do{
-                // The int overload of Random.Range excludes its upper bound, so x and y run from 0
-                // to ListObjects.Length - 2.
-                x = UnityEngine.Random.Range(0, ListObjects.Length - 1);
-                y = UnityEngine.Random.Range(0, ListObjects.Length - 1);
+                // The int overload of Random.Range excludes its upper bound, so x and y cover the
+                // whole grid.
+                x = UnityEngine.Random.Range(0, grid.lenX);
+                y = UnityEngine.Random.Range(0, grid.lenY);
 
                 //check near other enemies and this form not suit to random
                 if (!CheckNearEnemies(x, y))
@@ -260,11 +260,11 @@ public class Level : MonoBehaviour
         {
             // The side length is rounded down to a multiple of 10. Example: 1085 px gives 1080, or
             // 108 px per cell on a 10-wide grid.
-            heightGrid = widthGrid = (Screen.width/10)*10;
+            heightGrid = widthGrid = (Screen.height/10)*10;
         }
         else
         {
-            heightGrid = widthGrid = (Screen.height/10)*10;
+            heightGrid = widthGrid = (Screen.width/10)*10;
         }
 
         // Centres the square grid on screen.
@@ -343,9 +343,8 @@ public class Level : MonoBehaviour
                     if (Col < 1 || Col > ListObjects.Length)
                     {
                         Debug.LogWarning("The 'Type' in XML is out of range!");
-                        // break only leaves the inner loop, so the rest of that column is skipped,
-                        // not the whole grid.
-                        break;
+                        // Only this cell is skipped.
+                        continue;
                     }
                     // Grid values are 1-based, so value 1 spawns ListObjects[0].
                     Col = Col - 1;
