@@ -767,7 +767,7 @@ public class PlayerControl : MonoBehaviour
 
             if (nextIndex.y < cell.cellIndex.y)
             {
-                anim.SetFloat("Blend", 0.825f);
+                anim.SetFloat("Blend", 0.875f);
                 dir_player = Dir_Player.Dir_135_315;
             }
 

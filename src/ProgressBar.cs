@@ -28,7 +28,7 @@ public class ProgressBar : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Vector3 == compares approximately, so the clamped Slerp end counts as arrival.
+		// Vector3 == compares approximately, so the clamped Lerp end counts as arrival.
 		if(scrollWheel.transform.localPosition == rightPoint)
 		{
 			gameObject.SetActive(false);
@@ -36,14 +36,14 @@ public class ProgressBar : MonoBehaviour {
 			return;
 		}
 		
-		// Time.time counts from game start and Slerp clamps t to 1. With speedMoving 1 the wheel
-		// arrives one second into the game.
-		scrollWheel.transform.localPosition = Vector3.Slerp(leftPoint , rightPoint , Time.time * speedMoving);
+		// Time.timeSinceLevelLoad counts from this scene's load and Lerp clamps t to 1. With
+		// speedMoving 1 the wheel arrives one second after the loading screen opens.
+		scrollWheel.transform.localPosition = Vector3.Lerp(leftPoint , rightPoint , Time.timeSinceLevelLoad * speedMoving);
 		scrollWheel.transform.Rotate(new Vector3( 0 , 0, speedRotating * Time.deltaTime ));
 		float newDistance = Mathf.Abs(scrollWheel.transform.localPosition.x - leftPoint.x);
 		if( newDistance > lastDistance )
 		{
-			lastDistance =  IndexName * stepDistance;
+			lastDistance =  (IndexName + 1) * stepDistance;
 			GameObject obj = (GameObject)Instantiate(itemPrefab , transform.position, Quaternion.identity);
 			obj.name = string.Empty+IndexName;
 			obj.transform.parent = transform;

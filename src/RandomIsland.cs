@@ -10,7 +10,7 @@ public class RandomIsland : MonoBehaviour
         // Integer Range excludes the maximum, so index runs 0 to 6.
         int index = Random.Range(0,7);
 
-        sprite.sprite.name = "islands_" + index;
+        sprite.sprite = Resources.Load("islands_" + index, typeof(Sprite)) as Sprite;
 	
 	}
 }

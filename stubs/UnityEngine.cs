@@ -343,6 +343,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = timeStep;
             Time.time += timeStep;
+            Time.timeSinceLevelLoad += timeStep;
             GameObject[] now = objects.ToArray();
             Send(now, "Awake", b => !b.awoken, b => b.awoken = true);
             Send(now, "Start", b => !b.started, b => b.started = true);
@@ -416,6 +417,7 @@ namespace UnityEngine
                     DestroyNow(go);
             }
             Application.loadedLevel = index;
+            Time.timeSinceLevelLoad = 0f;
             scenes[index].Value();
         }
     }
@@ -424,6 +426,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
+        public static float timeSinceLevelLoad { get; internal set; }
     }
 
     public enum RuntimePlatform { OSXPlayer, WindowsPlayer, Android }
@@ -448,13 +451,17 @@ namespace UnityEngine
     public static class Resources
     {
         /// <summary>
-        /// Reads Resources/path.xml under Application.dataPath; null when there is none.
+        /// Reads Resources/path.xml under Application.dataPath, or for a Sprite finds path.png; null
+        /// when there is none.
         /// </summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
-            string file = Path.Combine(Application.dataPath, "Resources", path + ".xml");
+            bool sprite = systemTypeInstance == typeof(Sprite);
+            string file = Path.Combine(Application.dataPath, "Resources", path + (sprite ? ".png" : ".xml"));
             if (!File.Exists(file))
                 return null;
+            if (sprite)
+                return new Sprite { name = Path.GetFileName(path) };
             return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
         }
     }

@@ -54,27 +54,12 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
-        static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-
         /// <summary>
-        /// Turns a toward b along the arc between their directions while the length goes from a's
-        /// to b's; t is clamped to 0..1. Opposite directions turn about the z axis.
+        /// The straight line from a to b; t is clamped to 0..1.
         /// </summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
-            t = Math.Clamp(t, 0f, 1f);
-            float la = a.magnitude, lb = b.magnitude;
-            if (la == 0f || lb == 0f)
-                return a + (b - a) * t;
-            Vector3 na = a / la, nb = b / lb;
-            float dot = Math.Clamp(na.x * nb.x + na.y * nb.y + na.z * nb.z, -1f, 1f);
-            float angle = (float)Math.Acos(dot);
-            Vector3 side = nb - na * dot;
-            if (side.magnitude < 1e-6f)
-                side = Cross(new Vector3(0f, 0f, 1f), na).magnitude > 1e-6f ? Cross(new Vector3(0f, 0f, 1f), na) : new Vector3(1f, 0f, 0f);
-            side = side / side.magnitude;
-            Vector3 dir = na * (float)Math.Cos(angle * t) + side * (float)Math.Sin(angle * t);
-            return dir * (la + (lb - la) * t);
+            return a + (b - a) * Math.Clamp(t, 0f, 1f);
         }
     }
 

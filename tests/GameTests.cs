@@ -35,6 +35,20 @@ public class StartTests
         Play.Turn("home");
         Assert.Equal(1, Application.loadedLevel);
     }
+
+    [Fact]
+    public void WheelRollsStraightForASecondEachTimeLoadingOpens()
+    {
+        Play.Game();
+        Program.Command("home");
+        Engine.Run(0.5f);
+        Assert.True(GameObject.Find("btnStartAdventure") == null);
+        Vector3 wheel = GameObject.Find("scrollWheel").transform.localPosition;
+        Assert.InRange(wheel.x, -2f, 4.7f);
+        Assert.Equal(0f, wheel.y, 3);
+        Engine.Run(1f);
+        Assert.True(GameObject.Find("btnStartAdventure") != null);
+    }
 }
 
 public class LevelTests

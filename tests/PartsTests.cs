@@ -51,14 +51,16 @@ public class PartsTests
     }
 
     [Fact]
-    public void IslandsAreNamedZeroToSix()
+    public void IslandsShowOneOfSevenSprites()
     {
         Engine.Reset();
+        Application.dataPath = AppContext.BaseDirectory.TrimEnd('/');
+        Sprite shared = new Sprite();
         RandomIsland[] islands = Enumerable.Range(0, 200).Select(i =>
         {
             RandomIsland island = new GameObject("island").AddComponent<RandomIsland>();
             island.sprite = island.gameObject.AddComponent<SpriteRenderer>();
-            island.sprite.sprite = new Sprite();
+            island.sprite.sprite = shared;
             return island;
         }).ToArray();
         Engine.Frame();
