@@ -100,7 +100,7 @@ public class Grid
                 strInfo = strInfo + " " +  grid1[i,j];
             }
             
-            Debug.Log(string.Empty + strInfo);
+            Debug.Log(strInfo);
 
         }
 

@@ -245,7 +245,7 @@ public class Level : MonoBehaviour
         grid.lenY = row;
 		grid.Start();
 
-        LoadLevel(string.Empty + NameXML);
+        LoadLevel(NameXML);
         
 	}
 
@@ -268,8 +268,8 @@ public class Level : MonoBehaviour
         }
 
         // Centres the square grid on screen.
-        locX = (int)(Screen.width - widthGrid) / 2;
-        locY = (int)(Screen.height - heightGrid) / 2;
+        locX = (Screen.width - widthGrid) / 2;
+        locY = (Screen.height - heightGrid) / 2;
 
         ppcWidth = widthGrid / grid.lenX;
         ppcHeight = heightGrid / grid.lenY;
@@ -365,7 +365,7 @@ public class Level : MonoBehaviour
                     Cell _cell = bg.GetComponent<Cell>();
                     _cell.cellIndex = new Vector2(x, y);
                     // Adds the 1 back, so the cell's type equals the raw grid value.
-                    _cell.type = (Grid.CellType)Col + 1; ;
+                    _cell.type = (Grid.CellType)Col + 1;
                 }
             }
         }
@@ -379,7 +379,7 @@ public class Level : MonoBehaviour
     {
         // A missing resource gives null here, and LoadXmlFromResource then throws on
         // xmlFile.bytes.
-        TextAsset xmlText = Resources.Load(string.Empty + nameFile, typeof(TextAsset)) as TextAsset;
+        TextAsset xmlText = Resources.Load(nameFile, typeof(TextAsset)) as TextAsset;
         XmlDocument xmlDoc = LoadXmlFromResource(xmlText);
         XmlNodeList topNodeList = xmlDoc.GetElementsByTagName("level");
 
@@ -399,7 +399,7 @@ public class Level : MonoBehaviour
 
         // Application.dataPath is the Assets folder only in the editor; in a build this path
         // points elsewhere.
-        string filepath = Application.dataPath.ToString() + "/Resources/" + nameFile + ".xml";
+        string filepath = Application.dataPath + "/Resources/" + nameFile + ".xml";
         WriteXmlToRecource(filepath, m_xmlDoc);
     }
 

@@ -45,7 +45,7 @@ public class ProgressBar : MonoBehaviour {
 		{
 			lastDistance =  (IndexName + 1) * stepDistance;
 			GameObject obj = (GameObject)Instantiate(itemPrefab , transform.position, Quaternion.identity);
-			obj.name = string.Empty+IndexName;
+			obj.name = IndexName.ToString();
 			obj.transform.parent = transform;
 			// Item N sits at leftPoint.x + N * stepDistance, e.g. item 2 at -2.6 + 1.14 = -1.46.
 			obj.transform.localPosition = new Vector3( leftPoint.x + (IndexName * stepDistance) , 0 , 0 );
