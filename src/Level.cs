@@ -113,8 +113,8 @@ public class Level : MonoBehaviour
 
 	#region Setting Grid
 	/// <summary>
-	/// Returns (-1, -1) unless the given cell holds 8. Otherwise it picks a random cell with value
-	/// 0 or less and no value 2 to 5 within three cells. The loop has no exit if no such cell
+	/// Returns (-1, -1) unless the given cell holds a whirl. Otherwise it picks a random cell with
+	/// value 0 or less and no value 2 to 5 within three cells. The loop has no exit if no such cell
 	/// exists.
 	/// </summary>
 	public Vector2 GetNewRandom(Vector2 curNextIndex)
@@ -123,7 +123,7 @@ public class Level : MonoBehaviour
 
 		int x = (int)curNextIndex.x;
 		int y = (int)curNextIndex.y;
-		if(grid.myGrid[x, y] == 8) 
+		if(grid.myGrid[x, y] == (int)Grid.CellType.Whirl) 
 		{
 			x = -1;
 			y = -1;
@@ -169,7 +169,7 @@ public class Level : MonoBehaviour
         for (int m = left_x; m <= right_x; m++)
             for (int n = top_y; n <= bot_y; n++)
             {
-                if (grid.myGrid[m, n] > 1 && grid.myGrid[m, n] < 6)
+                if (grid.myGrid[m, n] > (int)Grid.CellType.Player && grid.myGrid[m, n] < (int)Grid.CellType.Enemy5)
                 {
                     return false;
                 }
@@ -178,9 +178,10 @@ public class Level : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the old cell, or writes 8 back when flagRandom is set so a teleport cell survives the
-    /// player leaving it. A target holding 1, 9 or 10 keeps its value; any other value is replaced
-    /// by type. nextIndex must lie inside the grid or the indexing throws.
+    /// Clears the old cell, or writes the whirl back when flagRandom is set so a teleport cell
+    /// survives the player leaving it. A target holding the player, an island or rubble keeps its
+    /// value; any other value is replaced by type. nextIndex must lie inside the grid or the
+    /// indexing throws.
     /// </summary>
     public void UpdateGrid(Vector2 curIndex, Vector2 nextIndex, int type, bool flagRandom = false)
 	{
@@ -192,7 +193,7 @@ public class Level : MonoBehaviour
 				if(u == curIndex.x && v == curIndex.y)
 				{
                     if(flagRandom)
-                        grid.myGrid[u, v] = 8;
+                        grid.myGrid[u, v] = (int)Grid.CellType.Whirl;
                     else
 					    grid.myGrid[u, v] = (int)Grid.CellType.Empty;
 				}
@@ -201,11 +202,11 @@ public class Level : MonoBehaviour
 
 		int nextCol = grid.myGrid[(int)nextIndex.x, (int)nextIndex.y];
 		//check collision player with enemy or enemy with enemy
-		if (nextCol == 1) 
+		if (nextCol == (int)Grid.CellType.Player) 
 		{
 		}
 		//NO still here another enemy
-		else if (nextCol == 10 || nextCol == 9) 
+		else if (nextCol == (int)Grid.CellType.Rubble || nextCol == (int)Grid.CellType.Island) 
 		{
 		}
 		//Normal, update my grid

@@ -565,16 +565,16 @@ public class PlayerControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Kills the enemy standing on each target cell whose value is above 1 and not 10; value 1,
-    /// value 10 and off-grid -1 are skipped. It then starts the enemy turn, so a shot uses a turn
-    /// like a move.
+    /// Kills the enemy standing on each target cell whose value is above Player and not Rubble;
+    /// the player, rubble and off-grid -1 are skipped. It then starts the enemy turn, so a shot uses
+    /// a turn like a move.
     /// </summary>
     void KillObjectWithIndex(Vector2 idx1, Vector2 idx2)
     {
         int x = CheckOutOffRange(level.grid.myGrid, (int)idx1.x, (int)idx1.y);
         int y = CheckOutOffRange(level.grid.myGrid, (int)idx2.x, (int)idx2.y);
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-        if(x > 1 && x != 10)
+        if(x > (int)Grid.CellType.Player && x != (int)Grid.CellType.Rubble)
         {
             foreach (GameObject en in enemies)
             {
@@ -587,7 +587,7 @@ public class PlayerControl : MonoBehaviour
             }
         }
 
-        if (y > 1 && y != 10)
+        if (y > (int)Grid.CellType.Player && y != (int)Grid.CellType.Rubble)
         {
             foreach (GameObject en in enemies)
             {
@@ -656,8 +656,8 @@ public class PlayerControl : MonoBehaviour
         else
         {
             int _cell = CheckOutOffRange(level.grid.myGrid, (int)nextIndex.x, (int)nextIndex.y);
-            // Steps only onto cells holding 0 or 8; off-grid cells return -1 and are refused.
-            if (_cell == 0 || _cell == 8)
+            // Steps only onto empty or whirl cells; off-grid cells return -1 and are refused.
+            if (_cell == (int)Grid.CellType.Empty || _cell == (int)Grid.CellType.Whirl)
             {
                 SetMovePlayer(nextIndex);
             }
