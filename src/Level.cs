@@ -351,19 +351,19 @@ public class Level : MonoBehaviour
                     Col = Col - 1;
                     // The running count keeps enemy names unique.
                     i = i + 1;
-                    bg = Instantiate(ListObjects[Col], point3D, Quaternion.identity) as GameObject;
-                    bg.transform.parent = _transform;
+                    GameObject obj = Instantiate(ListObjects[Col], point3D, Quaternion.identity) as GameObject;
+                    obj.transform.parent = _transform;
                     if (Col == 0)
                     {
-                        bg.name = "Player";
+                        obj.name = "Player";
                     }
                     else if (Col < 6)
                     {
-                        bg.name = "Enemy" + Col + "_" + i;
+                        obj.name = "Enemy" + Col + "_" + i;
 
                     }
 
-                    Cell _cell = bg.GetComponent<Cell>();
+                    Cell _cell = obj.GetComponent<Cell>();
                     _cell.cellIndex = new Vector2(x, y);
                     // Adds the 1 back, so the cell's type equals the raw grid value.
                     _cell.type = (Grid.CellType)Col + 1;

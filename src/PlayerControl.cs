@@ -28,7 +28,7 @@ public class PlayerControl : MonoBehaviour
 	/// <summary>
 	/// Seconds the splash effect lives.
 	/// </summary>
-	private const float BULLET_LIFE = 1.2f;
+	private const float SPLASH_LIFE = 1.2f;
 
 	#region Global variable
 	Vector3 posDestination;
@@ -122,7 +122,7 @@ public class PlayerControl : MonoBehaviour
                         audioSystem.SplashExplosion.Play();
                     }
                     GameObject splash = Instantiate(splash_explosion, posDesLeft, Quaternion.identity) as GameObject;
-                    Destroy(splash, BULLET_LIFE);
+                    Destroy(splash, SPLASH_LIFE);
                     Destroy(bullet_left);
                 }
             }
@@ -139,7 +139,7 @@ public class PlayerControl : MonoBehaviour
                         audioSystem.SplashExplosion.Play();
                     }
                     GameObject splash = Instantiate(splash_explosion, posDesRight, Quaternion.identity) as GameObject;
-                    Destroy(splash, BULLET_LIFE);
+                    Destroy(splash, SPLASH_LIFE);
                     Destroy(bullet_right);
                 }
             }
@@ -571,10 +571,10 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     void KillObjectWithIndex(Vector2 idx1, Vector2 idx2)
     {
-        int x = CheckOutOffRange(level.grid.myGrid, (int)idx1.x, (int)idx1.y);
-        int y = CheckOutOffRange(level.grid.myGrid, (int)idx2.x, (int)idx2.y);
+        int value1 = CheckOutOffRange(level.grid.myGrid, (int)idx1.x, (int)idx1.y);
+        int value2 = CheckOutOffRange(level.grid.myGrid, (int)idx2.x, (int)idx2.y);
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-        if(x > (int)Grid.CellType.Player && x != (int)Grid.CellType.Rubble)
+        if(value1 > (int)Grid.CellType.Player && value1 != (int)Grid.CellType.Rubble)
         {
             foreach (GameObject en in enemies)
             {
@@ -587,7 +587,7 @@ public class PlayerControl : MonoBehaviour
             }
         }
 
-        if (y > (int)Grid.CellType.Player && y != (int)Grid.CellType.Rubble)
+        if (value2 > (int)Grid.CellType.Player && value2 != (int)Grid.CellType.Rubble)
         {
             foreach (GameObject en in enemies)
             {
